@@ -1,0 +1,5 @@
+public enum EObjectTypeEx {
+	SAW,
+	SAWEX,
+	ROLLUFO
+}
