@@ -62,7 +62,9 @@ public static class Program
 			Engine.Roots.First(go => go.name == "UIRoot").SendMessage(name);
 	}
 
-	public static IEnumerable<GameObject> Active() => Engine.Roots.SelectMany(root => Walk(root.transform)).Where(go => go.activeInHierarchy);
+	public static IEnumerable<GameObject> All() => Engine.Roots.SelectMany(root => Walk(root.transform));
+
+	public static IEnumerable<GameObject> Active() => All().Where(go => go.activeInHierarchy);
 
 	private static IEnumerable<GameObject> Walk(Transform t) => new[] { t.gameObject }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => Walk(t.GetChild(i))));
 

@@ -33,6 +33,7 @@ public static class Scenes
 		Add(Named("option"), "soundLabel controlLabel vibeLabel");
 		Add(Named("shop"), "itemPanel cashPanel purchaseInProgress shopStar giftBoxResult");
 		Add(Named("loading"), "loadingTip");
+		Named("fbLoginLabel").AddComponent<UILabel>();
 		foreach (GameObject button in Add(Named("popUp"), "popUpYes popUpNo popUpOK"))
 			Button(button, ui, string.Empty);
 		GameObject rankingList = Add(Named("rankingPanel"), "rankingList")[0];

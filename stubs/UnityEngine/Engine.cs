@@ -97,7 +97,8 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			s_objects.Clear();
+			foreach (GameObject root in Roots)
+				root.DestroyTree();
 			s_invokes.Clear();
 			s_coroutines.Clear();
 			s_time = 0;
