@@ -89,6 +89,8 @@ public static class Program
 			return;
 		UILabel label = t.gameObject.GetComponent<UILabel>();
 		string text = label != null && label.text.Length > 0 ? ": \"" + label.text.Replace("\n", "\\n") + "\"" : string.Empty;
+		AudioSource sound = t.gameObject.GetComponent<AudioSource>();
+		text += sound != null && sound.isPlaying ? " (playing)" : string.Empty;
 		Console.WriteLine("| " + new string(' ', depth * 2) + t.gameObject.name + text);
 		for (int i = 0; i < t.childCount; i++)
 			Show(t.GetChild(i), depth + 1);

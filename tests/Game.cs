@@ -45,9 +45,10 @@ static class Game
 	}
 
 	// The Game scene as the host builds it, past the start's internet and Facebook check.
-	public static UIManager Start(string graph = null)
+	public static UIManager Start(string graph = null, string netHost = "127.0.0.1")
 	{
 		Reset(graph);
+		Environment.SetEnvironmentVariable("UNITY_NET_HOST", netHost);
 		Scenes.BuildGame();
 		Engine.Run(3);
 		return GlobalData.m_player.m_uiManager;
@@ -66,4 +67,8 @@ static class Game
 	public static bool Shown(string name) => Find(name).activeInHierarchy;
 
 	public static string Text(string name) => Find(name).GetComponent<UILabel>().text;
+
+	public static bool Playing(string name) => Find(name).GetComponent<AudioSource>().isPlaying;
+
+	public static Vector3 At(string name) => Find(name).transform.position;
 }
