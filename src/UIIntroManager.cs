@@ -213,7 +213,7 @@ public class UIIntroManager : MonoBehaviour {
 
     private void StartLoading()
     {
-        SetActiveIntro(false);
+        SetActiveTitle(false);
 
         m_methodName = "StartGame";
         FadeIn(false);

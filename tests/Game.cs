@@ -62,6 +62,23 @@ static class Game
 		return path;
 	}
 
+	// What the game and the stand-ins print while the action runs.
+	public static string Log(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
 	public static GameObject Find(string name) => Program.All().First(go => go.name == name);
 
 	public static bool Shown(string name) => Find(name).activeInHierarchy;

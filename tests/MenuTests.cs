@@ -29,7 +29,7 @@ public class MenuTests
 		Assert.True(Game.Shown("title"));
 		Engine.Tap();
 		Engine.Run(2.1f);
-		Assert.True(Game.Shown("loading"));
+		Assert.True(Game.Shown("loading") && !Game.Shown("title"));
 		Engine.Run(2.1f);
 		Assert.True(Game.Shown("mainmenu"));
 
