@@ -47,7 +47,7 @@ namespace UnityEngine
 
 		private Coroutine StartCoroutine(IEnumerator routine, string methodName)
 		{
-			Coroutine coroutine = new Coroutine { m_owner = this, m_name = methodName, m_routine = routine };
+			Coroutine coroutine = new Coroutine { m_owner = this, m_name = methodName, m_routine = routine, m_startFrame = Engine.s_frame };
 			Engine.s_coroutines.Add(coroutine);
 			coroutine.MoveNext();
 			return coroutine;
@@ -67,6 +67,7 @@ namespace UnityEngine
 		internal string m_name;
 		internal IEnumerator m_routine;
 		internal bool m_stopped;
+		internal int m_startFrame;
 
 		// One step: waits while the last yielded WWW is not done.
 		internal void MoveNext()

@@ -21,6 +21,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
 		private static readonly Dictionary<string, Action> s_levels = new Dictionary<string, Action>();
 		internal static float s_time;
+		internal static int s_frame;
 		internal static string s_pendingLevel;
 		internal static bool s_mouseUp;
 		internal static KeyCode? s_keyUp;
@@ -75,7 +76,7 @@ namespace UnityEngine
 				if (!invocation.m_owner.gameObject.m_destroyed)
 					Invoke(invocation.m_owner, invocation.m_name, null);
 			}
-			foreach (Coroutine coroutine in s_coroutines.ToList())
+			foreach (Coroutine coroutine in s_coroutines.Where(c => c.m_startFrame != s_frame).ToList())
 			{
 				coroutine.MoveNext();
 				if (coroutine.m_stopped || coroutine.m_owner.gameObject.m_destroyed)
@@ -83,6 +84,7 @@ namespace UnityEngine
 			}
 			s_mouseUp = false;
 			s_keyUp = null;
+			s_frame++;
 			if (s_pendingLevel != null)
 			{
 				string level = s_pendingLevel;
