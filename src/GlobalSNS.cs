@@ -42,9 +42,7 @@ public class GlobalSNS
 
 	public static Hashtable GetUser(int index)
 	{
-		if (index < 0 || index >= m_users.Count)
-			return null;
-		return (Hashtable)m_users[index];
+		return ItemAt(m_users, index);
 	}
 
 	public static Hashtable GetUser(string id)
@@ -102,9 +100,14 @@ public class GlobalSNS
 
 	public static Hashtable GetAppRequest(int index)
 	{
-		if (index < 0 || index >= m_appRequests.Count)
+		return ItemAt(m_appRequests, index);
+	}
+
+	static Hashtable ItemAt(ArrayList list, int index)
+	{
+		if (index < 0 || index >= list.Count)
 			return null;
-		return (Hashtable)m_appRequests[index];
+		return (Hashtable)list[index];
 	}
 
 	public static int GetAppRequestsCount()
