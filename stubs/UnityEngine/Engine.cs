@@ -119,22 +119,33 @@ namespace UnityEngine
 		// Calls the method of that name (any visibility): with a value, the overload that takes it, else the parameterless one.
 		internal static bool Call(MonoBehaviour behaviour, string name, object value)
 		{
-			if (Find(behaviour.GetType(), name, value) == null && Find(behaviour.GetType(), name, null) == null)
+			MethodInfo method = Resolve(behaviour.GetType(), name, ref value);
+			if (method == null)
 				return false;
-			Invoke(behaviour, name, value);
+			Run(behaviour, method, value);
 			return true;
 		}
 
 		internal static object Invoke(MonoBehaviour behaviour, string name, object value)
 		{
-			MethodInfo method = Find(behaviour.GetType(), name, value);
+			MethodInfo method = Resolve(behaviour.GetType(), name, ref value) ?? throw new MissingMethodException(behaviour.GetType().Name, name);
+			return Run(behaviour, method, value);
+		}
+
+		// The overload that takes the value, else the parameterless one (the value is then dropped).
+		private static MethodInfo Resolve(Type type, string name, ref object value)
+		{
+			MethodInfo method = value == null ? null : Find(type, name, value);
 			if (method == null)
 			{
-				method = Find(behaviour.GetType(), name, null);
+				method = Find(type, name, null);
 				value = null;
 			}
-			if (method == null)
-				throw new MissingMethodException(behaviour.GetType().Name, name);
+			return method;
+		}
+
+		private static object Run(MonoBehaviour behaviour, MethodInfo method, object value)
+		{
 			object[] args = method.GetParameters().Select((p, i) => i == 0 && value != null ? value : p.DefaultValue).ToArray();
 			try
 			{
