@@ -27,12 +27,14 @@ public static class Scenes
 		Add(ui, "soundMainMenu soundGamePlay0 soundGamePlay1 soundGamePlay2 soundGamePlay3 soundGamePlay4 soundGameClear soundGameOver"
 			+ " soundPowerUp soundPowerDown soundBoxOpen soundBoxStart soundBoxStop");
 		Add(ui, "gamemode mainmenu background shop how facebookLoadingScreen control loading quit LVLCheck popUp game_move game_jump"
-			+ " game_slidemove game_slidejump game_bottom game_left game_topLeft game_topRight gameOver gameClear pause rankChange facebookMsg"
+			+ " game_slidemove game_slidejump game_bottom game_left game_topLeft game_topRight gameOver gameClear pause rankChange"
 			+ " fbHighScorePostButton hud");
 		// The main menu's panels go with it when a game or the shop hides it.
 		Add(Named("mainmenu"), "mainmenu_star lockBeginner lockAdvanced lockChallenge buttonBeginner buttonAdvanced buttonChallenge"
 			+ " option rankingPanel msgBoxPanel statPanel msgCount fbLoginButton fbLoginLabel");
 		Add(Named("option"), "soundLabel controlLabel vibeLabel");
+		Named("option").AddComponent<UIDraggablePanel>();
+		Add(Named("facebookLoadingScreen"), "facebookMsg");
 		Add(Named("shop"), "itemPanel cashPanel purchaseInProgress shopStar giftBoxResult");
 		Add(Named("loading"), "loadingTip");
 		Named("fbLoginLabel").AddComponent<UILabel>();

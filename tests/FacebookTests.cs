@@ -191,7 +191,7 @@ public class FacebookTests
 		Game.Start();
 		string log = Game.Log(() => Program.Click("PostTwitter"));
 		Assert.Contains("TwitterAndroid.init: YOUR_TWITTER_CONSUMER_KEY", log);
-		Assert.Contains("DinoBoy Rush", log);
+		Assert.Contains("I just started playing an awesome game", log);
 		Assert.Contains("(" + GlobalData.m_player.m_uiManager.m_twitterPic.EncodeToPNG().Length + " bytes of PNG)", log);
 	}
 }

@@ -87,6 +87,9 @@ public class StorageTests
 		Assert.Equal(10000 - 500 * 4 - 1000 - 3000, GlobalStorage.m_star);
 		Assert.True(GlobalStorage.UseExtraLife() && GlobalStorage.UseHead500() && GlobalStorage.UseHead1000());
 		Assert.False(GlobalStorage.UseHead1000());
+		GlobalStorage.IncreaseConsumeInfo("gem", -5);
+		GlobalStorage.IncreaseConsumeInfo("gem", 3);
+		Assert.Equal(3, GlobalStorage.GetCounsumeInfo("gem"));
 
 		Random.seed = 7;
 		int star = GlobalStorage.m_star;

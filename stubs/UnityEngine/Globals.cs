@@ -66,7 +66,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public static int Clamp(int value, int min, int max) => Math.Min(Math.Max(value, min), max);
+		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
 	}
 
 	public enum KeyCode { Escape }
