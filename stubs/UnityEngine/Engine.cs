@@ -89,26 +89,29 @@ namespace UnityEngine
 			{
 				string level = s_pendingLevel;
 				s_pendingLevel = null;
-				foreach (GameObject root in Roots)
-					root.DestroyTree();
-				s_invokes.Clear();
-				s_coroutines.Clear();
+				Unload();
 				s_levels[level]();
 			}
 		}
 
 		public static void Reset()
 		{
-			foreach (GameObject root in Roots)
-				root.DestroyTree();
-			s_invokes.Clear();
-			s_coroutines.Clear();
+			Unload();
 			s_time = 0;
 			Time.timeScale = 1;
 			s_pendingLevel = null;
 			s_mouseUp = false;
 			s_keyUp = null;
 			Quit = false;
+		}
+
+		// The scene's objects go, with their pending Invokes and coroutines.
+		private static void Unload()
+		{
+			foreach (GameObject root in Roots)
+				root.DestroyTree();
+			s_invokes.Clear();
+			s_coroutines.Clear();
 		}
 
 		private static List<MonoBehaviour> Behaviours()
