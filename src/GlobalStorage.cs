@@ -256,7 +256,8 @@ public class GlobalStorage
 			achievementHighScore = score;
 
 			// highscore!!
-			GlobalData.m_player.m_uiManager.m_isHighScore = true;
+			if (GlobalData.m_player != null)
+				GlobalData.m_player.m_uiManager.m_isHighScore = true;
 
 			Debug.Log ("if (m_highScore < score) ");
 		}
@@ -266,7 +267,8 @@ public class GlobalStorage
 			PlayerPrefsEx.SetInt ("MaxDistance", m_maxDistance);
 			achievementDistance = distance;
 
-			GlobalData.m_player.m_uiManager.m_isLongDistance = true;
+			if (GlobalData.m_player != null)
+				GlobalData.m_player.m_uiManager.m_isLongDistance = true;
 		}
 		
 		if (m_mostStars < star) {
@@ -274,7 +276,8 @@ public class GlobalStorage
 			PlayerPrefsEx.SetInt ("MostStars", m_mostStars);
 			achievementStars = star;
 
-			GlobalData.m_player.m_uiManager.m_isMostStars = true;
+			if (GlobalData.m_player != null)
+				GlobalData.m_player.m_uiManager.m_isMostStars = true;
 		}
 		
 		m_totalPlay++;

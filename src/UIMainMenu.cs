@@ -47,8 +47,8 @@ public class UIMainMenu : MonoBehaviour {
         }
         else
         {
-            NGUITools.SetActive(m_lockBeginner.gameObject, true);
-            NGUITools.SetActive(m_lockAdvanced.gameObject, true);
+            NGUITools.SetActive(m_lockBeginner.gameObject, false);
+            NGUITools.SetActive(m_lockAdvanced.gameObject, false);
             NGUITools.SetActive(m_lockChallenge.gameObject, false);
         }
     }

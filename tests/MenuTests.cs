@@ -65,7 +65,7 @@ public class MenuTests
 		Scenes.BuildGame();
 		Engine.Run(3);
 		Assert.Equal("@ 1234", Game.Text("mainmenu_star"));
-		Assert.True(Game.Shown("lockBeginner") && Game.Shown("lockAdvanced") && !Game.Shown("lockChallenge"));
+		Assert.True(!Game.Shown("lockBeginner") && !Game.Shown("lockAdvanced") && !Game.Shown("lockChallenge"));
 		Assert.Equal(("Me", "4200"), (Game.Text("ranks0_name"), Game.Text("ranks0_score")));
 		Assert.False(Game.Shown("ranks1"));
 		Assert.True(Game.Playing("soundMainMenu"));

@@ -49,6 +49,12 @@ public class StorageTests
 		Assert.True(ui.m_isHighScore);
 		Assert.Equal(12000, PlayerPrefsEx.GetInt("HighScore", 0));
 		Assert.Equal(1, PlayerPrefsEx.GetInt("A1", 0));
+
+		// Without a player in the scene the records and totals are still saved.
+		GlobalData.m_player = null;
+		GlobalStorage.EndGame(false, 200, 70000, 1500, 0);
+		Game.Reload();
+		Assert.Equal((1500, 200, 4), (GlobalStorage.m_maxDistance, GlobalStorage.m_mostStars, GlobalStorage.m_totalPlay));
 	}
 
 	[Fact]
