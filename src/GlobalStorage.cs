@@ -910,7 +910,7 @@ public class GlobalStorage
 		string strkey = "fb" + id;
 
 		int saveday = PlayerPrefsEx.GetInt (strkey, 0);
-		System.DateTime today = System.DateTime.Now;;
+		System.DateTime today = System.DateTime.Now;
 		int todayDay = today.Year * 1000 + today.DayOfYear;
 		if (todayDay > saveday) {
 			return true; // yes
@@ -923,7 +923,7 @@ public class GlobalStorage
 	{
 		string strkey = "fb" + id;
 
-		System.DateTime today = System.DateTime.Now;;
+		System.DateTime today = System.DateTime.Now;
 		int todayDay = today.Year * 1000 + today.DayOfYear;
 		PlayerPrefsEx.SetInt (strkey, todayDay);
 	}

@@ -43,13 +43,13 @@ public class UIIntroManager : MonoBehaviour {
 
 	  // 4:3 screens (ratio 1.333) and 16:9 screens (ratio 1.778) get a background scaled to their
 	  // shape. Other ratios keep the scene's scale.
-	  float ratio = ((float)Screen.width / (float)Screen.height);
+	  float ratio = (float)Screen.width / Screen.height;
       
-	  if ((ratio > 1.3f && ratio < 1.4))
+	  if (ratio > 1.3f && ratio < 1.4)
       {
           m_background.transform.localScale = new Vector3(1034f, 778f, 1);  
       }
-      else if ((ratio > 1.7f && ratio < 1.8))
+      else if (ratio > 1.7f && ratio < 1.8)
       {
           m_background.transform.localScale = new Vector3(1140f, 650f, 1);        
       }

@@ -1484,7 +1484,7 @@ public class UIManager : MonoBehaviour {
 		
 		GlobalSNS.RemoveAppRequestByMsgId( GlobalSNS.m_msgIdToRemove );
 		GlobalData.m_player.m_rankManager.UpdateAppRequest();
-		m_msgCount.text = ( GlobalSNS.GetAppRequestsCount()).ToString();
+		m_msgCount.text = GlobalSNS.GetAppRequestsCount().ToString();
 		if( GlobalSNS.GetAppRequestsCount() > 10 ) {
 			FacebookAppRequestReceive();
 		}
@@ -1833,7 +1833,7 @@ public class UIManager : MonoBehaviour {
             return;
 		}
 		GlobalStorage.FreeStarFacebook( 300 );
-        base.BroadcastMessage( "OpenCashShop" );
+        BroadcastMessage( "OpenCashShop" );
         UpdateStarShop();
 	}    
     
@@ -1852,7 +1852,7 @@ public class UIManager : MonoBehaviour {
 				return;
 			}
 			GlobalStorage.FreeStarFacebook( 300 );
-            base.BroadcastMessage( "OpenCashShop" );
+            BroadcastMessage( "OpenCashShop" );
             UpdateStarShop();
     }
     
