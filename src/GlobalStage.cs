@@ -171,8 +171,7 @@ public class GlobalStage {
 			} else {
 				// Unity's integer Random.Range excludes the max, so this yields 200..599, and
 				// dividing by 100 gives 2..5 at once, never 6.
-				int random = Random.Range(200, 600) / 100;
-				return random;
+				return Random.Range(200, 600) / 100;
 			}
 		}
 		

@@ -157,12 +157,7 @@ public class GlobalStorage
 		m_tutorialON = PlayerPrefsEx.GetInt ("Tutorial", 1);
 
 		for (int i = 0; i < 13; i++) {
-			int tempValue = PlayerPrefsEx.GetInt ("A" + i.ToString (), 0);
-			bool achieved = false;
-			if(tempValue > 0)
-				achieved = true;
-
-			GlobalAchievement.m_bIsArchieved[i] = achieved;
+			GlobalAchievement.m_bIsArchieved[i] = PlayerPrefsEx.GetInt ("A" + i.ToString (), 0) > 0;
 			Debug.Log("*** GlobalAchievement.m_bIsArchieved[i] = " + GlobalAchievement.m_bIsArchieved[i]);
 		}
 

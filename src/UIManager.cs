@@ -1275,22 +1275,15 @@ public class UIManager : MonoBehaviour {
 		GlobalData.m_fbLoginStart = true;
 		GlobalData.m_fbProcessing = true;
         
-        string[] perms = { "user_activities", "user_games_activity", "publish_actions", "friends_games_activity" };
-        
         FacebookAndroid.init( true );
 		Debug.Log("GlobalData.m_fbLoginStart: " + GlobalData.m_fbLoginStart );
         
-        string email = "email";
-		string birthday = "user_birthday";
-        string perms1 = "user_activities";
-        string perms2 = "user_games_activity";
-        
 		FacebookAndroid.loginWithReadPermissions(new string[]
 		{
-			email,
-			birthday,
-            perms1,
-            perms2
+			"email",
+			"user_birthday",
+			"user_activities",
+			"user_games_activity"
 		});
 	}
 	
@@ -1378,8 +1371,7 @@ public class UIManager : MonoBehaviour {
         m_facebookMsg.text = "Updating\nNew Score...";
 		GlobalData.m_fbProcessing = true;
 		
-		Dictionary<string, object> dict;
-		dict = new Dictionary<string, object>();
+		Dictionary<string, object> dict = new Dictionary<string, object>();
 		dict.Add("score", GlobalSNS.m_fbScore.ToString() );
 		Facebook.instance.graphRequest("me/scores", Prime31.HTTPVerb.POST, dict, completionHandlerPostScore );
         
@@ -1838,7 +1830,6 @@ public class UIManager : MonoBehaviour {
 	}    
     
     void FacebookPostFreeStar() {
-        int score = GlobalSNS.m_fbScore;
         Facebook.instance.postMessageWithLinkAndLinkToImage( "Play DinoBoy Rush with Me. http://www.youtube.com/watch?v=RKLwsaU0bkg", "http://www.zaldavik.com", "DinoBoy Rush", "http://www.zaldavik.com/titlescreen.PNG", "DinoBoy Rush", FacebookPostFreeStarHandler );
     }
     
