@@ -173,9 +173,9 @@ public class GlobalStorage
 		m_charPrices = new ArrayList ();
 		m_charPrices.Add (0);
 
-		m_charPrices.Add (30000);
-		m_charPrices.Add (30000);
-		m_charPrices.Add (30000);
+		m_charPrices.Add (m_priceFox);
+		m_charPrices.Add (m_pricePanda);
+		m_charPrices.Add (m_priceMoose);
 
 		m_charPrices.Add (70000);
 		m_charPrices.Add (70000);

@@ -661,10 +661,10 @@ public class UIManager : MonoBehaviour {
 		m_newAchievement[index].text = string.Empty;
 		
 		for( int i = 0; i < GlobalAchievement.m_newArchieved.Count; i++ ) {
-			int t = (int)GlobalAchievement.m_newArchieved[i];
-			string t2 = (string)GlobalAchievement.m_ArchieveName[t];
+			int achievementIndex = (int)GlobalAchievement.m_newArchieved[i];
+			string achievementName = (string)GlobalAchievement.m_ArchieveName[achievementIndex];
 			
-			m_newAchievement[index].text += t2;
+			m_newAchievement[index].text += achievementName;
 			m_newAchievement[index].text += "\n";
 		}
 		
